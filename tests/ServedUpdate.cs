@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using AccountRight.UpdateServices;
 
 namespace AccountRight.UpdateServices.Tests
 {

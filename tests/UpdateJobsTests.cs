@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Security;
 using AccountRight.UpdateServices.Model;
 using AccountRight.UpdateServices.Security;
