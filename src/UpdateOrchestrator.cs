@@ -40,9 +40,9 @@ namespace AccountRight.UpdateServices
             }
             catch (Exception e)
             {
-                // If loading fails, the shared state object itself gets Failed, so the change is
-                // seen by every other user of that instance.
-                _state.Status = ProgramUpdateStatus.Failed;
+                // If loading fails, the pass goes on from the shared Failed state; the shared
+                // Unavailable instance is left as it is.
+                _state = UpdateState.Failed;
                 _exceptionLogger.LogWarning("Software Update Failed.", e);
             }
         }

@@ -115,5 +115,18 @@ namespace AccountRight.UpdateServices.Tests
                 Assert.Equal(expected, service.Run("", serviceUrl: "", option: option).Status);
             }
         }
+
+        [Fact]
+        public void UnreadableSavedStateFailsTheCheckAndLeavesALaterReadOnlyOneUnavailable()
+        {
+            using (var service = new ServedUpdate())
+            {
+                Directory.CreateDirectory(Path.Combine(service.Folder, "downloads"));
+                File.WriteAllText(Path.Combine(service.Folder, "downloads", "update-state.json"), "[{\"Key\":\"AU/11/2021.1.0.0/activated\",\"Value\":\"not json\"}]");
+
+                Assert.Equal(ProgramUpdateStatus.Failed, service.Run("").Status);
+                Assert.Equal(ProgramUpdateStatus.Unavailable, service.Run("", option: "--read-only").Status);
+            }
+        }
     }
 }
