@@ -9,6 +9,6 @@ namespace AccountRight.UpdateServices
     public interface IJsonObjectConverter
     {
         UpdateState Convert(string textToConvert);
-        string Convert(UpdateState textToConvert);
+        string Convert(UpdateState stateToConvert);
     }
 }

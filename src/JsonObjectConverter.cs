@@ -22,10 +22,10 @@ namespace AccountRight.UpdateServices
             return new JsonSerializerSettings {NullValueHandling = NullValueHandling.Ignore, Converters = new[] {new StringEnumConverter {CamelCaseText = false}}};
         }
 
-        public string Convert(UpdateState textToConvert)
+        public string Convert(UpdateState stateToConvert)
         {
             JsonSerializerSettings settings = JsonSerializerSettings();
-            return JsonConvert.SerializeObject(textToConvert, settings);
+            return JsonConvert.SerializeObject(stateToConvert, settings);
         }
     }
 }

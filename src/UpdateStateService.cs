@@ -29,7 +29,7 @@ namespace AccountRight.UpdateServices
 
             // Conditions are evaluated in listed order until one is true. The expiry checks rely
             // on the null check before them, because IsExpired dereferences the stored state.
-            var ret = new Dictionary<Func<bool>, Func<UpdateState>>
+            var stateByCondition = new Dictionary<Func<bool>, Func<UpdateState>>
             {
                 {WhenResuming(request), ReturnWith(serviceState)},
                 {WhenNoStoredState(storedState), ReturnWith(serviceState)},
@@ -39,7 +39,7 @@ namespace AccountRight.UpdateServices
             };
 
             // Otherwise always matches, so First never throws.
-            return ret.First(x => x.Key()).Value();
+            return stateByCondition.First(x => x.Key()).Value();
         }
 
         static Func<bool> WhenResuming(UpdateRequest request)

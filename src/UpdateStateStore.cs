@@ -18,25 +18,25 @@ namespace AccountRight.UpdateServices
         public override UpdateState GetState(UpdateRequest key)
         {
             // If duplicate keys exist, the last entry wins; if none is found, null is returned.
-            var itemForKeyQuery = _storage.Items.LastOrDefault(t => Equals(t.Key, GetItemKey(key)));
-            if (itemForKeyQuery == null)
+            var itemForKey = _storage.Items.LastOrDefault(t => Equals(t.Key, GetItemKey(key)));
+            if (itemForKey == null)
             {
                 return null;
             }
             var converter = new JsonObjectConverter();
-            return converter.Convert(itemForKeyQuery.Value);
+            return converter.Convert(itemForKey.Value);
         }
 
         public override void SaveState(UpdateRequest key, UpdateState updateState)
         {
-            var keyToRemove = GetItemKey(key);
+            var itemKey = GetItemKey(key);
             // Every entry with this key is dropped before appending, so a saved key appears once,
             // at the end.
-            var items = _storage.Items.Where(t => !Equals(t.Key, keyToRemove)).ToList();
+            var items = _storage.Items.Where(t => !Equals(t.Key, itemKey)).ToList();
 
             var converter = new JsonObjectConverter();
             var serialisedState = converter.Convert(updateState);
-            items.Add(new UpdateStateStoreItem(keyToRemove, serialisedState));
+            items.Add(new UpdateStateStoreItem(itemKey, serialisedState));
 
             _storage.Items = items;
             _storage.SaveToDisk();

@@ -15,9 +15,9 @@ namespace AccountRight.UpdateServices.Security
 
         IntPtr pgKnownSubject = IntPtr.Zero;
 
-        public WinTrustFileInfo(string _filePath)
+        public WinTrustFileInfo(string filePath)
         {
-            pszFilePath = Marshal.StringToCoTaskMemAuto(_filePath);
+            pszFilePath = Marshal.StringToCoTaskMemAuto(filePath);
         }
 
         ~WinTrustFileInfo()
