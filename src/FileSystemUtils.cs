@@ -10,8 +10,7 @@ namespace AccountRight.UpdateServices
         /// </summary>
         public void EnsureDirectoryExistForFile(string filePath)
         {
-            var save_file_info = new FileInfo(filePath);
-            save_file_info.Directory.Create();
+            new FileInfo(filePath).Directory.Create();
         }
 
         public void DeleteDirectoryRecursively(string directoryPath)

@@ -11,8 +11,7 @@ namespace AccountRight.UpdateServices
     {
         public UpdateState Convert(string textToConvert)
         {
-            JsonSerializerSettings settings = JsonSerializerSettings();
-            return JsonConvert.DeserializeObject<UpdateState>(textToConvert, settings);
+            return JsonConvert.DeserializeObject<UpdateState>(textToConvert, JsonSerializerSettings());
         }
 
         private static JsonSerializerSettings JsonSerializerSettings()
@@ -24,8 +23,7 @@ namespace AccountRight.UpdateServices
 
         public string Convert(UpdateState stateToConvert)
         {
-            JsonSerializerSettings settings = JsonSerializerSettings();
-            return JsonConvert.SerializeObject(stateToConvert, settings);
+            return JsonConvert.SerializeObject(stateToConvert, JsonSerializerSettings());
         }
     }
 }

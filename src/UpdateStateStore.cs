@@ -23,8 +23,7 @@ namespace AccountRight.UpdateServices
             {
                 return null;
             }
-            var converter = new JsonObjectConverter();
-            return converter.Convert(itemForKey.Value);
+            return new JsonObjectConverter().Convert(itemForKey.Value);
         }
 
         public override void SaveState(UpdateRequest key, UpdateState updateState)
@@ -34,8 +33,7 @@ namespace AccountRight.UpdateServices
             // at the end.
             var items = _storage.Items.Where(t => !Equals(t.Key, itemKey)).ToList();
 
-            var converter = new JsonObjectConverter();
-            var serialisedState = converter.Convert(updateState);
+            var serialisedState = new JsonObjectConverter().Convert(updateState);
             items.Add(new UpdateStateStoreItem(itemKey, serialisedState));
 
             _storage.Items = items;
